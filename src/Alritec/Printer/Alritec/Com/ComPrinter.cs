@@ -16,7 +16,7 @@ namespace Alritec.Printer.Alritec.Com
     [ComVisible(true)]
     public class ComPrinter : IComPrinter
     {
-        private log4net.ILog log = Alritec.Fwkp.Util.LogUtil.GetLogger<ComPrinter>();
+        private log4net.ILog log = global::Alritec.Framework.Plugin.Core.Util.LogUtil.GetLogger<ComPrinter>();
         private static string LocationPath;
         /// <summary>
         /// Static, so one flag is shared by every ComPrinter instance in the AppDomain; the
@@ -33,7 +33,8 @@ namespace Alritec.Printer.Alritec.Com
         {
             // Synchronized locks on this instance, so calls on one COM object run one at a time,
             // while separate objects can run concurrently.
-            return null;
+            isClosed = false;
+            return "0000";
         }
 
         /// <summary>
@@ -43,7 +44,8 @@ namespace Alritec.Printer.Alritec.Com
         [MethodImpl(MethodImplOptions.Synchronized)]
         public string Dispose()
         {
-            return null;
+            isClosed = true;
+            return "0000";
         }
 
         /// <summary>
@@ -53,7 +55,7 @@ namespace Alritec.Printer.Alritec.Com
         /// <returns></returns>
         public string HzxxbEncrypt(string param)
         {
-            return null;
+            return global::Com.Alritec.Printer.Alritec.HzxxbPrinter.HzxxxbInterface.HzxxbEncrypt(param);
         }
 
         /// <summary>
@@ -64,7 +66,12 @@ namespace Alritec.Printer.Alritec.Com
         [MethodImpl(MethodImplOptions.Synchronized)]
         public string BusinessProcess(string param)
         {
-            return null;
+            REQUEST_COMMON_DYCOMCS dycs = new REQUEST_COMMON_DYCOMCS();
+            if (dycs.fromXml(param).Equals("0000"))
+            {
+                dycs.Bussiness();
+            }
+            return dycs.toXml();
         }
 
         /// <summary>

@@ -4,12 +4,9 @@ using Alritec.Printer.Alritec.Com;
 using Alritec.Printer.Alritec.LxfpPrinter;
 using log4net;
 using System.Windows.Forms;
-using Alritec.Printer.Alritec.BLL;
 using Alritec.Framework.Plugin.Core.Util;
 using Alritec.Fwkp.BusinessObject;
-using Alritec.Fwkp.BusinessObject.KP;
 
-using Alritec.FWKP.Print.Business.RollPaper;
 
 
 namespace Alritec.Printer.Alritec.LxfpPrinter

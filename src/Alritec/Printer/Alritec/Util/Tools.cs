@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using System.Data;
 using System.Drawing.Imaging;
-using Alritec.Fwkp.Print.PrintUtil;
 
 namespace Alritec.Printer.Alritec.Util
 {
@@ -15,8 +14,8 @@ namespace Alritec.Printer.Alritec.Util
         public const int LOCALE_SLONGDATE = 0x00000020;
         public const int LOCALE_SSHORTDATE = 0x0000001f;
         public const int LOCALE_STIME = 0x00001003;
-        private static Encoding MyEncoding;
-        private static string encoding;
+        private static string encoding = "GBK";
+        private static Encoding MyEncoding = Encoding.GetEncoding(encoding);
 
         [DllImport("kernel32.dll")]
         public static extern int GetSystemDefaultLCID();

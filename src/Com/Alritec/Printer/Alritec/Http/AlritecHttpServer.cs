@@ -12,16 +12,27 @@ namespace Com.Alritec.Printer.Alritec.Http
     ///</summary>
     public class AlritecHttpServer : HttpServer
     {
-        /// <summary>
-        /// This field is never assigned or read here, and both request handlers below are empty, so
-        /// requests get no processing from this class itself.
-        /// </summary>
         private ComPrinter comPrinter;
+
+        public AlritecHttpServer(string ip, int port)
+            : base(ip, port)
+        {
+            comPrinter = new ComPrinter();
+            comPrinter.Initialize();
+        }
+
+        private static void write(HttpProcessor p, string answer)
+        {
+            p.writeSuccess();
+            p.outputStream.Write(answer);
+            p.outputStream.Close();
+        }
         ///<summary>
         ///接收到GET请求时的处理程序。子类需要重载该方法。
         ///</summary>
         public override void doGetRequest(HttpProcessor p)
         {
+            write(p, comPrinter.HzxxbEncrypt(p.context.Request.QueryString["param"]));
         }
 
         ///<summary>
@@ -29,6 +40,7 @@ namespace Com.Alritec.Printer.Alritec.Http
         ///</summary>
         public override void doPostRequest(HttpProcessor p, StreamReader inputData)
         {
+            write(p, comPrinter.BusinessProcess(inputData.ReadToEnd()));
         }
     }
 }

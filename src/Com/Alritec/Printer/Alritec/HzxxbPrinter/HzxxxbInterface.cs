@@ -1,6 +1,9 @@
 using Com.Alritec.Printer.Alritec.L45Printer;
 using Alritec.Framework.Plugin.Core.Util;
 using log4net;
+using System;
+using System.Text;
+using Alritec.Fwkp.BusinessObject;
 /// <summary>
 /// HZXXB调用封装
 /// </summary>
@@ -23,11 +26,12 @@ namespace Com.Alritec.Printer.Alritec.HzxxbPrinter
         }
 
         /// <summary>
-        /// Currently always returns null for any input.
+        /// Encrypts the text with the offline AES, marked with HZXXXB_VERSION.
         /// </summary>
         public static string HzxxbEncrypt(string param)
         {
-            return null;
+            log.Info("HZXXB加密");
+            return HZXXXB_VERSION + Convert.ToBase64String(Fpxx.OfflineAESEncrypt(Encoding.UTF8.GetBytes(param)));
         }
     }
 }

@@ -2,17 +2,11 @@ using System;
 using System.Drawing.Printing;
 using System.Collections.Generic;
 using Alritec.Fwkp.BusinessObject;
-using Alritec.Fwkp.Print.Bll;
 using Newtonsoft.Json;
 using Alritec.Printer.Alritec.Com;
 using Alritec.Printer.Alritec.A10Printer;
-using Alritec.Framework.Plugin.Core.Print;
-using Alritec.Framework.Plugin.Core.Security;
 using Alritec.Framework.Plugin.Core;
-using Alritec.Fwkp.Print.Base;
-using Alritec.Fwkp.Print.App.SP;
 using System.Windows.Forms;
-using Alritec.Framework.Plugin.Core.Resource;
 
 namespace Com.Alritec.Printer.Alritec.L45Printer
 {

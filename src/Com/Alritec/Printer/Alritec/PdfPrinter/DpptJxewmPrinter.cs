@@ -1,5 +1,3 @@
-using Alritec.Framework.Main;
-using Alritec.Framework.Plugin.Core.Sql;
 using Alritec.Fwkp.BusinessObject;
 using Alritec.Printer.Alritec.Com;
 using Alritec.Printer.Alritec.Util;

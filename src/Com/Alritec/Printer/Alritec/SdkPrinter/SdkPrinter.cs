@@ -135,17 +135,17 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
 
 
 
-                string fpxxXml = dycs.data.content;
+                string fpxxXml = dycs.data.content = dycs.contentToXml(qhStr, zhStr);
 
                 Stopwatch stopWatch = new Stopwatch();//秒表
                 stopWatch.Start();
                     sdkPost(getUrl(dycs.SBURL), dycs.data.content);
                     if (!this.errCode.Equals("0000"))
                 {
-                        // On a failed post, "0009" is returned without adding any DYXX entries for
+                        // On a failed post, its code is returned without adding any DYXX entries for
                         // this batch.
-                        log.Error("[SdkPrinter]0009:未找到对应发票信息号码:" + Tools.FPHMTo8Wei(i));
-                        errCode = "0009";
+                        log.Error("[SdkPrinter]" + this.errCode + ":未找到对应发票信息号码:" + Tools.FPHMTo8Wei(i));
+                        errCode = this.errCode;
                     return errCode;
                     }
                     Dictionary<string, Fpxx> lsFpxx = parseContent();
