@@ -73,7 +73,7 @@ namespace Alritec.Stubs
                     string seller = null;
                     if (url.AbsolutePath == "/L45/fpxx")
                     {
-                        seller = Login(q["KEY"] == null ? "" : q["KEY"].InnerText, invoices);
+                        seller = Login(Uri.UnescapeDataString(url.Query.Replace("?key=", "")), invoices);
                         if (seller == null) return Base64Gbk("<RESPONSE_COMMON_DYCOMCS><CWDM>0010</CWDM></RESPONSE_COMMON_DYCOMCS>");
                     }
                     StringBuilder xml = new StringBuilder("<RESPONSE_COMMON_DYCOMCS>");

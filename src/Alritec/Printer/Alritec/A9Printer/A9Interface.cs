@@ -1,3 +1,4 @@
+using System.Text;
 using Alritec.FTaxBase;
 using Alritec.Framework.Plugin.Core.Util;
 using log4net;
@@ -6,16 +7,17 @@ namespace Alritec.Printer.Alritec.A9Printer
 {
     public class A9Interface
     {
-        private WEBClient _webClient;
+        private WEBClient _webClient = new WEBClient();
         protected static ILog log;
         string _url;
         public void setUrl(string url, string xfsh, string kpjh)
         {
+            _url = (url.StartsWith("http://") ? url : "http://" + url) + "/A9/query?xfsh=" + xfsh + "&kpjh=" + kpjh;
         }
 
         public string getUrl()
         {
-            return null;
+            return _url;
         }
 
         static A9Interface()
@@ -36,11 +38,18 @@ namespace Alritec.Printer.Alritec.A9Printer
         }
 
         /// <summary>
-        /// Callers that omit type get "GBK".
+        /// Posts toXml() in the encoding type ("GBK" when omitted); null when the device is not reached.
         /// </summary>
         public string Post(string url, string type = "GBK")
         {
-            return null;
+            int status;
+            string answer = _webClient.Post(url, Encoding.GetEncoding(type).GetBytes(toXml()), out status);
+            if (status != 0)
+            {
+                log.Error("A9连接失败：" + answer);
+                return null;
+            }
+            return answer;
         }
     }
 }

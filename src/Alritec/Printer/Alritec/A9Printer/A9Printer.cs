@@ -3,6 +3,9 @@ using Alritec.Printer.Alritec.Com;
 using System;
 using System.Xml;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Xml.Linq;
+using Alritec.Printer.Alritec.Util;
 
 namespace Alritec.Printer.Alritec.A9Printer
 {
@@ -39,13 +42,25 @@ namespace Alritec.Printer.Alritec.A9Printer
 
         public string QueryCount;
         public string Nsrsbh_JX;
+        private Dictionary<string, Fpxx> lsFpxx = new Dictionary<string, Fpxx>();
 
         /// <summary>
         /// Static, so printing needs no A9Printer instance or its query fields.
         /// </summary>
         public static string print(REQUEST_COMMON_DYCOMCS dycs)
         {
-            return null;
+            A9Printer a9 = new A9Printer();
+            a9.TypeCode = dycs.FPDM;
+            a9.StartNO = Tools.FPHMTo8Wei(dycs.FPQH);
+            a9.EndNO = Tools.FPHMTo8Wei(dycs.FPZH);
+            a9.setUrl(dycs.SBURL, dycs.xfsh, dycs.kpjh);
+            string answer = a9.Post(a9.getUrl());
+            if (answer == null)
+            {
+                return "0007";
+            }
+            a9.fromXml(answer);
+            return dycs.printFpxxs(a9.lsFpxx);
         }
 
         /// <summary>
@@ -54,17 +69,50 @@ namespace Alritec.Printer.Alritec.A9Printer
         /// </summary>
         public override string fromXml(string xml)
         {
-            return null;
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            foreach (XmlNode node in doc.SelectNodes("/Response/Invoice"))
+            {
+                Fpxx fpxx = new Fpxx();
+                foreach (FieldInfo field in typeof(Fpxx).GetFields())
+                {
+                    if (field.FieldType == typeof(string) && node[field.Name] != null)
+                    {
+                        field.SetValue(fpxx, node[field.Name].InnerText);
+                    }
+                }
+                fpxx.spxx = getSpxxs(node.SelectNodes("Mxxx"));
+                lsFpxx[fpxx.fpdm + "_" + fpxx.fphm] = fpxx;
+            }
+            return "0000";
         }
 
         private List<Dictionary<SPXX, string>> getSpxxs(XmlNodeList Mxxxs)
         {
-            return null;
+            List<Dictionary<SPXX, string>> spxxs = new List<Dictionary<SPXX, string>>();
+            foreach (XmlNode mxxx in Mxxxs)
+            {
+                Dictionary<SPXX, string> spxx = new Dictionary<SPXX, string>();
+                foreach (XmlNode item in mxxx.ChildNodes)
+                {
+                    spxx[(SPXX)Enum.Parse(typeof(SPXX), item.Name)] = item.InnerText;
+                }
+                spxxs.Add(spxx);
+            }
+            return spxxs;
         }
 
+        /// <summary>
+        /// The query: one element per query field.
+        /// </summary>
         public override string toXml()
         {
-            return null;
+            XElement query = new XElement("A9Printer");
+            foreach (FieldInfo field in GetType().GetFields())
+            {
+                query.Add(new XElement(field.Name, field.GetValue(this)));
+            }
+            return query.ToString();
         }
     }
 }

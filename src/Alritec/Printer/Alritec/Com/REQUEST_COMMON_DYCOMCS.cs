@@ -177,6 +177,22 @@ namespace Alritec.Printer.Alritec.Com
         }
 
         /// <summary>
+        /// Prints each number FPQH..FPZH of FPDM that the device answered; a missing one answers 0009.
+        /// </summary>
+        public string printFpxxs(Dictionary<string, Fpxx> lsFpxx)
+        {
+            string code = "0000";
+            for (int i = FPQH; i <= FPZH && !ComPrinter.isClosed; i++)
+            {
+                Fpxx fpxx;
+                string fphm = Tools.FPHMTo8Wei(i);
+                string result = lsFpxx.TryGetValue(FPDM + "_" + fphm, out fpxx) ? addDyxx(FPDM, fphm, printFpxx(fpxx)) : addDyxx(FPDM, fphm, "0009");
+                code = result.Equals("0000") ? code : result;
+            }
+            return code;
+        }
+
+        /// <summary>
         /// 发票打印：按请求的打印机和偏移打印发票，返回打印状态
         /// </summary>
         /// <param name="fpxx"></param>
