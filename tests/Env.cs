@@ -49,22 +49,35 @@ namespace Alritec.Printer.Tests
             return answer.Elements("DYXX").Select(d => (string)d.Element("FPHM") + ":" + (string)d.Element("CWDM")).ToArray();
         }
 
-        /// <summary>The text of each page that CUPS printed while act ran.</summary>
-        public static List<string> Printed(Action act)
+        /// <summary>The text of each page that CUPS printed while act ran; read by OCR, or by zbarimg
+        /// for a QR code, where the page is an image.</summary>
+        public static List<string> Printed(Action act, string reader = null)
         {
             HashSet<string> before = new HashSet<string>(Directory.GetFiles(Out));
             act();
             for (int i = 0; i < 150 && Run("lpstat", "-o") != ""; i++) Thread.Sleep(200);
             return Directory.GetFiles(Out).Where(f => !before.Contains(f))
                 .OrderBy(f => int.Parse(f.Substring(f.LastIndexOf('_') + 1).Replace(".pdf", "")))
-                .SelectMany(f => Run("pdftotext", "-layout \"" + f + "\" -").Split('\f').Where(p => p.Trim() != "")).ToList();
+                .SelectMany(f => reader == null ? Run("pdftotext", "-layout \"" + f + "\" -").Split('\f').Where(p => p.Trim() != "") : Read(f, reader)).ToList();
+        }
+
+        private static IEnumerable<string> Read(string pdf, string reader)
+        {
+            string prefix = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Run("pdftoppm", "-r 150 -png \"" + pdf + "\" " + prefix);
+            foreach (string png in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(prefix) + "*.png").OrderBy(f => f))
+            {
+                yield return Run(reader, (reader == "zbarimg" ? "-q --raw " : "") + png + (reader == "tesseract" ? " -" : "")).Trim();
+                File.Delete(png);
+            }
         }
 
         public static string Run(string command, string args)
         {
-            ProcessStartInfo info = new ProcessStartInfo(command, args) { RedirectStandardOutput = true, UseShellExecute = false };
+            ProcessStartInfo info = new ProcessStartInfo(command, args) { RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
             using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
             {
+                process.BeginErrorReadLine();
                 string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 return output;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
@@ -73,14 +75,28 @@ namespace Com.Alritec.Printer.Alritec.PdfPrinter
         public static CB_PROGRESS callback;
         private void setByteBuf(byte[] buf, byte iValue)
         {
+            for (int i = 0; i < buf.Length; i++)
+            {
+                buf[i] = iValue;
+            }
         }
 
         /// <summary>
-        /// Returns null for any page and option handle.
+        /// Page curPage (from 1) as a PNG file; its path.
         /// </summary>
         private string pdf2Image(int hpdf, int curPage, int hOption)
         {
-            return null;
+            int hBase64 = ExportBase64SingleImage(hpdf, hOption, curPage);
+            byte[] buf = new byte[GetBase64Size(hBase64)];
+            setByteBuf(buf, 0);
+            for (int i = 0; i < buf.Length; i++)
+            {
+                buf[i] = (byte)GetBase64Char(hBase64, i);
+            }
+            CloseBase64(hBase64);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            File.WriteAllBytes(file, Convert.FromBase64String(System.Text.Encoding.ASCII.GetString(buf)));
+            return file;
         }
         #region 实现了PrintDocument和WEBBrowse的两种实现版本
         /// <summary>
@@ -92,32 +108,72 @@ namespace Com.Alritec.Printer.Alritec.PdfPrinter
          */
         public string pdfPrintOne(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx)
         {
-            return null;
+            return printFile(dycs, fpxx, ".pdf");
         }
 
+        /// <summary>
+        /// In a batch only the first invoice is previewed.
+        /// </summary>
         public string pdfPrintMore(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx)
         {
-            return null;
+            string errCode = pdfPrintOne(dycs, fpxx);
+            dycs.DYYL = false;
+            return errCode;
         }
 
         public string ofdPrintOne(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx)
         {
-            return null;
+            return printFile(dycs, fpxx, ".ofd");
         }
 
 
         public string ofdPrintMore(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx)
         {
-            return null;
+            string errCode = ofdPrintOne(dycs, fpxx);
+            dycs.DYYL = false;
+            return errCode;
         }
 
         /// <summary>
-        /// Every print entry point below returns null whatever the request or invoice, so callers
-        /// get no status string back.
+        /// Fetches the invoice's file fpdm_fphm.ext from the device and prints its pages as images.
+        /// </summary>
+        private string printFile(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx, string ext)
+        {
+            int status;
+            string base64 = _webClient.Post("http://" + dycs.SBURL + "/file?name=" + fpxx.fpdm + "_" + fpxx.fphm + ext, null, out status);
+            if (status != 0)
+            {
+                _errMsg = base64;
+                log.Error("电子发票下载失败：" + _errMsg);
+                return "0007";
+            }
+            int hpdf = base64 == "" ? 0 : OpenBase64PDF(base64, "");
+            if (hpdf == 0)
+            {
+                return "0009";
+            }
+            int hOption = GetImageOptionsHandle(0);
+            SetImageXDpi(hOption, 150);
+            SetImageYDpi(hOption, 150);
+            List<string> files = new List<string>();
+            for (int page = 1; page <= GetPageCount(hpdf); page++)
+            {
+                files.Add(pdf2Image(hpdf, page, hOption));
+            }
+            CloseImageOptionsHandle(hOption);
+            ClosePDF(hpdf);
+            dycs.FPDYMW = string.Join(",", files);
+            string errCode = new ImagePrinter().print(dycs);
+            files.ForEach(File.Delete);
+            return errCode;
+        }
+
+        /// <summary>
+        /// FPBS "OFD" picks the OFD file, anything else the PDF.
         /// </summary>
         public string printOne(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx)
         {
-            return null;
+            return dycs.FPBS == "OFD" ? ofdPrintOne(dycs, fpxx) : pdfPrintOne(dycs, fpxx);
         }
         /// <summary>
         /// This overload takes no Fpxx; the overloads are chosen at compile time by the argument
@@ -125,22 +181,38 @@ namespace Com.Alritec.Printer.Alritec.PdfPrinter
         /// </summary>
         public string printOne(REQUEST_COMMON_DYCOMCS dycs)
         {
-            return null;
+            Fpxx fpxx = new Fpxx();
+            fpxx.fpdm = dycs.FPDM;
+            fpxx.fphm = dycs.FPQH.ToString().PadLeft(8, '0');
+            return dycs.addDyxx(fpxx.fpdm, fpxx.fphm, printOne(dycs, fpxx));
         }
         //批量打印--pdf封装
         public string printMore(REQUEST_COMMON_DYCOMCS dycs)
         {
-            return null;
+            string errCode = "0000";
+            for (int i = dycs.FPQH; i <= dycs.FPZH && !ComPrinter.isClosed; i++)
+            {
+                Fpxx fpxx = new Fpxx();
+                fpxx.fpdm = dycs.FPDM;
+                fpxx.fphm = i.ToString().PadLeft(8, '0');
+                string code = dycs.addDyxx(fpxx.fpdm, fpxx.fphm, printMore(dycs, fpxx));
+                errCode = code.Equals("0000") ? errCode : code;
+            }
+            return errCode;
         }
 
         public string printMore(REQUEST_COMMON_DYCOMCS dycs, Fpxx fpxx)
         {
-            return null;
+            return dycs.FPBS == "OFD" ? ofdPrintMore(dycs, fpxx) : pdfPrintMore(dycs, fpxx);
         }
 
+        /// <summary>
+        /// One number, or the range FPQH..FPZH.
+        /// </summary>
         public string print(REQUEST_COMMON_DYCOMCS dycs)
         {
-            return null;
+            _webClient = new WEBClient();
+            return dycs.FPZH > dycs.FPQH ? printMore(dycs) : printOne(dycs);
         }
         #endregion
     }
