@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using Alritec.Printer.Alritec.Util;
 using Alritec.Fwkp.BusinessObject;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;
@@ -23,6 +27,10 @@ namespace Alritec.Printer.Alritec.Com
         /// per-instance Synchronized locks do not cover it.
         /// </summary>
         public static bool isClosed = false;
+        /// <summary>
+        /// Read from SysConfig.xml beside the program by Initialize; shared like isClosed.
+        /// </summary>
+        private static SysConfig sysConfig = new SysConfig();
 
         /// <summary>
         /// 打印组件初始化
@@ -33,6 +41,17 @@ namespace Alritec.Printer.Alritec.Com
         {
             // Synchronized locks on this instance, so calls on one COM object run one at a time,
             // while separate objects can run concurrently.
+            Dictionary<string, string> config;
+            XmlOperation.ReadFromXml(Path.Combine(LocationPath, "SysConfig.xml"), out config);
+            SysConfig read = new SysConfig();
+            foreach (PropertyInfo property in typeof(SysConfig).GetProperties())
+            {
+                if (property.CanWrite && config != null && config.ContainsKey(property.Name))
+                {
+                    property.SetValue(read, Convert.ChangeType(config[property.Name], property.PropertyType));
+                }
+            }
+            sysConfig = read;
             isClosed = false;
             return "0000";
         }
@@ -70,6 +89,10 @@ namespace Alritec.Printer.Alritec.Com
             if (dycs.fromXml(param).Equals("0000"))
             {
                 dycs.Bussiness();
+            }
+            foreach (DYXX dyxx in dycs.dyxxList)
+            {
+                ReserveResultOfFpdy.saveFpResult(dycs.SBLX, dyxx.FPDM, dyxx.FPHM, dyxx.CWDM, sysConfig);
             }
             return dycs.toXml();
         }

@@ -1,4 +1,8 @@
+using System;
 using System.IO;
+using System.Linq;
+using Alritec.Printer.Alritec.C51FpPrinterRequest;
+using ServiceStack;
 
 using Alritec.Printer.Alritec.Com;
 using Com.Alritec.Printer.Alritec;
@@ -40,7 +44,26 @@ namespace Com.Alritec.Printer.Alritec.Http
         ///</summary>
         public override void doPostRequest(HttpProcessor p, StreamReader inputData)
         {
-            write(p, comPrinter.BusinessProcess(inputData.ReadToEnd()));
+            string path = p.context.Request.Url.AbsolutePath;
+            Type route = typeof(C51Printer).Assembly.GetTypes().FirstOrDefault(t => t.GetCustomAttributes(typeof(RouteAttribute), false).Any(a => ((RouteAttribute)a).Path == path));
+            if (route == null)
+            {
+                write(p, comPrinter.BusinessProcess(inputData.ReadToEnd()));
+                return;
+            }
+            // A C51 route: the JSON body bound to its request type, answered by C51Printer.Post.
+            Alritec51FpPrinterResponse response;
+            try
+            {
+                response = (Alritec51FpPrinterResponse)typeof(C51Printer).GetMethod("Post", new[] { route })
+                    .Invoke(new C51Printer(), new[] { JsonConvert.DeserializeObject(inputData.ReadToEnd(), route) });
+            }
+            catch (Exception)
+            {
+                response = new Alritec51FpPrinterResponse();
+                response.Content = new REQUEST_COMMON_DYCOMCS { errCode = "0001" }.toXml();
+            }
+            write(p, JsonConvert.SerializeObject(response));
         }
     }
 }

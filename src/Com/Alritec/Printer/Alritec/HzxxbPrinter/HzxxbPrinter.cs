@@ -1,5 +1,7 @@
 using Newtonsoft.Json;
 using System;
+using System.Text;
+using Alritec.Fwkp.BusinessObject;
 using Alritec.Printer.Alritec.Com;
 
 namespace Com.Alritec.Printer.Alritec.HzxxbPrinter
@@ -7,11 +9,12 @@ namespace Com.Alritec.Printer.Alritec.HzxxbPrinter
     public class HzxxbPrinter : HzxxxbInterface
     {
         /// <summary>
-        /// Always returns null here, whatever request it is given.
+        /// Prints the red-letter information form carried in the request.
         /// </summary>
         public static String print(REQUEST_COMMON_DYCOMCS dycs)
         {
-            return  null;
+            Fpxx fpxx = Fpxx.DeSeriealize_Printer(Encoding.UTF8.GetString(dycs.fpdymwBytes));
+            return dycs.addDyxx(fpxx.fpdm, fpxx.fphm, dycs.printHzxxb(fpxx));
         }
     }
 
