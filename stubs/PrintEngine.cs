@@ -47,7 +47,6 @@ namespace Alritec.Fwkp.Print
             PrintDocument doc = new PrintDocument();
             doc.DocumentName = fpxx.fpdm + "_" + fpxx.fphm;
             if (!string.IsNullOrEmpty(printer)) doc.PrinterSettings.PrinterName = printer;
-            if (!doc.PrinterSettings.IsValid) throw new InvalidPrinterException(doc.PrinterSettings);
             doc.DefaultPageSettings.PaperSize = new PaperSize("invoice", (int)(pageWidth / 0.254), 1169);
             doc.PrintPage += (sender, e) =>
             {
