@@ -85,9 +85,12 @@ namespace Alritec.Printer.Tests
             XElement answer = null;
             Env.Printed(() => answer = XElement.Parse(client.UploadString(url, "<REQUEST_COMMON_DYCOMCS><DYJ>PDF</DYJ><FPDYMW>" + Env.Fpdymw("invoice2.json") + "</FPDYMW></REQUEST_COMMON_DYCOMCS>")));
             string encrypted = client.DownloadString(url + "?param=abc");
+            // A request that fails inside still gets its (empty) answer rather than a hung connection.
+            string failed = client.UploadString(url, "<REQUEST_COMMON_DYCOMCS><FPDYMW>" + Stubs.DeviceServer.Fpdymw("not an invoice") + "</FPDYMW></REQUEST_COMMON_DYCOMCS>");
 
             Assert.Equal(new[] { "00000002:0000" }, Env.Codes(answer));
             Assert.Equal(new ComPrinter().HzxxbEncrypt("abc"), encrypted);
+            Assert.Equal("", failed);
         }
     }
 }

@@ -39,8 +39,8 @@ namespace Com.Alritec.Printer.Alritec.Http
         public HttpProcessor(HttpListenerContext context, HttpServer srv) {
             this.context = context;
             this.srv = srv;
-            // Text written through outputStream stays buffered until it is flushed, which
-            // writeFailure does.
+            // Text written through outputStream stays buffered until it is closed, which
+            // writeFailure does, ending the response.
             this.outputStream = new StreamWriter(context.Response.OutputStream);
             this.inputStream = new StreamReader(context.Request.InputStream);
             // Headers are cast to WebHeaderCollection; HttpListener supplies that type.
@@ -118,7 +118,7 @@ namespace Com.Alritec.Printer.Alritec.Http
             }
 
             if ( null != outputStream)
-                outputStream.Flush();
+                outputStream.Close();
         }
     }
 }
