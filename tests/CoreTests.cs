@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Xml.Linq;
 using Alritec.Printer.Alritec.Com;
 using Com.Alritec.Printer.Alritec.Http;
@@ -81,6 +84,16 @@ namespace Alritec.Printer.Tests
         {
             string url = "http://localhost:" + Env.Start(port => new AlritecHttpServer("localhost", port).listen()) + "/";
             WebClient client = new WebClient();
+
+            // A caller that gives up before a slow device answers: its answer is dropped and the service goes on.
+            int slow = Env.Start(port => { TcpListener device = new TcpListener(IPAddress.Loopback, port); device.Start(); using (device.AcceptTcpClient()) Thread.Sleep(2000); });
+            HttpWebRequest impatient = (HttpWebRequest)WebRequest.Create(url);
+            impatient.Method = "POST";
+            impatient.Timeout = 500;
+            using (StreamWriter body = new StreamWriter(impatient.GetRequestStream()))
+                body.Write("<REQUEST_COMMON_DYCOMCS><SBLX>A9</SBLX><SBURL>localhost:" + slow + "</SBURL><FPDM>011001900111</FPDM><FPQH>1</FPQH><FPZH>1</FPZH></REQUEST_COMMON_DYCOMCS>");
+            Assert.Throws<WebException>(() => impatient.GetResponse());
+            Thread.Sleep(2500);
 
             XElement answer = null;
             Env.Printed(() => answer = XElement.Parse(client.UploadString(url, "<REQUEST_COMMON_DYCOMCS><DYJ>PDF</DYJ><FPDYMW>" + Env.Fpdymw("invoice2.json") + "</FPDYMW></REQUEST_COMMON_DYCOMCS>")));

@@ -106,19 +106,24 @@ namespace Com.Alritec.Printer.Alritec.Http
 
         /// <summary>
         /// Failure also reports status 200 with text/html, so callers cannot tell failure from the
-        /// status code alone.
+        /// status code alone. A response that can no longer be written (the caller has gone) is dropped.
         /// </summary>
         public void writeFailure()
         {
-            // The null checks let this run even when the constructor did not finish.
-            if(null != context )
+            try
             {
-                context.Response.StatusCode = 200;
-                context.Response.ContentType = "text/html";   
-            }
+                // The null checks let this run even when the constructor did not finish.
+                if(null != context )
+                {
+                    context.Response.StatusCode = 200;
+                    context.Response.ContentType = "text/html";   
+                }
 
-            if ( null != outputStream)
-                outputStream.Close();
+                if ( null != outputStream)
+                    outputStream.Close();
+            }
+            catch (Exception ex) {
+            }
         }
     }
 }
