@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 
 using Alritec.Fwkp.BusinessObject;
 using Alritec.Printer.Alritec.Com;
+using Alritec.Printer.Alritec.Util;
 using log4net;
 
 namespace Com.Alritec.Printer.Alritec.PdfPrinter
@@ -183,7 +184,7 @@ namespace Com.Alritec.Printer.Alritec.PdfPrinter
         {
             Fpxx fpxx = new Fpxx();
             fpxx.fpdm = dycs.FPDM;
-            fpxx.fphm = dycs.FPQH.ToString().PadLeft(8, '0');
+            fpxx.fphm = Tools.FPHMTo8Wei(dycs.FPQH);
             return dycs.addDyxx(fpxx.fpdm, fpxx.fphm, printOne(dycs, fpxx));
         }
         //批量打印--pdf封装
@@ -194,7 +195,7 @@ namespace Com.Alritec.Printer.Alritec.PdfPrinter
             {
                 Fpxx fpxx = new Fpxx();
                 fpxx.fpdm = dycs.FPDM;
-                fpxx.fphm = i.ToString().PadLeft(8, '0');
+                fpxx.fphm = Tools.FPHMTo8Wei(i);
                 string code = dycs.addDyxx(fpxx.fpdm, fpxx.fphm, printMore(dycs, fpxx));
                 errCode = code.Equals("0000") ? errCode : code;
             }
