@@ -59,7 +59,7 @@ namespace Alritec.Stubs
 
         private static string Answer(Uri url, string body, string dataDir)
         {
-            string[] files = Directory.GetFiles(dataDir, "*.json");
+            string[] files = Directory.GetFiles(dataDir, "*.json").OrderBy(f => f).ToArray(); // by name, so a range answers in number order
             List<string> texts = files.Select(File.ReadAllText).ToList();
             List<Fpxx> invoices = texts.Select(Fpxx.DeSeriealize_Printer).ToList();
             switch (url.AbsolutePath)

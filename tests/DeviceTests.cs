@@ -6,20 +6,21 @@ namespace Alritec.Printer.Tests
 {
     public class DeviceTests
     {
-        private static string Range(string sblx, string device, int from, int to, string seller = "91310000MA1K00001X")
+        private static string Range(string sblx, string device, int from, int to, string seller = "91310000MA1K00001X", int wlzs = 1)
         {
             return "<SBLX>" + sblx + "</SBLX><SBURL>" + device + "</SBURL><FPDM>011001900111</FPDM><FPQH>" + from + "</FPQH><FPZH>" + to
-                + "</FPZH><WLZS>1</WLZS><BYZD1>xfsh=" + seller + "&amp;zdhm=001</BYZD1>";
+                + "</FPZH><WLZS>" + wlzs + "</WLZS><BYZD1>xfsh=" + seller + "&amp;zdhm=001</BYZD1>";
         }
 
         [Theory]
-        [InlineData("SDK")]
-        [InlineData("A9")]
-        [InlineData("L45")]
-        public void DevicePrintsEachInvoiceOfTheRange(string sblx)
+        [InlineData("SDK", 1)]
+        [InlineData("SDK", 3)] // the whole range in one device call
+        [InlineData("A9", 1)]
+        [InlineData("L45", 1)]
+        public void DevicePrintsEachInvoiceOfTheRange(string sblx, int wlzs)
         {
             XElement answer = null;
-            List<string> pages = Env.Printed(() => answer = Env.Process(Range(sblx, Env.Device, 1, 3)));
+            List<string> pages = Env.Printed(() => answer = Env.Process(Range(sblx, Env.Device, 1, 3, wlzs: wlzs)));
 
             Assert.Equal("0000", (string)answer.Element("CWDM"));
             Assert.Equal(new[] { "00000001:0000", "00000002:0000", "00000003:0000" }, Env.Codes(answer));

@@ -84,17 +84,16 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
         }
 
         /// <summary>
-        /// Returns at most one invoice, keyed "fpdm_fphm"; an empty dictionary when the
-        /// REQUEST_COMMON_DYCOMCS node is absent.
+        /// Returns each invoice of the device's answer, keyed "fpdm_fphm"; an empty dictionary when
+        /// no REQUEST_COMMON_DYCOMCS node is present.
         /// </summary>
         public override Dictionary<string,Fpxx> parseContent()
         {
             string nwbw = data.content;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml(nwbw);            
-            XmlNode node = xmlDoc.SelectSingleNode(@"//REQUEST_COMMON_DYCOMCS");
             Dictionary<string, Fpxx> lsFpxx = new Dictionary<string, Fpxx>();
-            if (node != null)
+            foreach (XmlNode node in xmlDoc.SelectNodes(@"//REQUEST_COMMON_DYCOMCS"))
             {
                 byte[] FPDYby = Fpxx.OfflineAESDecrypt(Tools.FromBase64String(node.SelectSingleNode("FPDYMW").InnerText));
                 Fpxx fpxx = Fpxx.DeSeriealize_Printer(System.Text.Encoding.UTF8.GetString(FPDYby));
@@ -156,8 +155,7 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
                 stopWatch.Restart();
 
 
-                // The batch prints only when the parsed count equals the batch size; since
-                // parseContent yields at most one invoice, this holds only when WLZS is 1.
+                // The batch prints only when the parsed count equals the batch size.
                 if (lsFpxx != null && lsFpxx.Count == dycs.WLZS )
                 {
                     foreach (var item  in lsFpxx)
