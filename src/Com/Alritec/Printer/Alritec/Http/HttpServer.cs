@@ -53,12 +53,12 @@ namespace Com.Alritec.Printer.Alritec.Http
             {
                 try
                 {
+                    // One asynchronous accept at a time, waited on 1 second per pass. When a
+                    // connection completes it, the inner loop exits and the outer loop starts the
+                    // next accept.
+                    result = httpListener.BeginGetContext(new AsyncCallback(ContextReady), httpListener);
                     while (true) 
                     {
-                        // Each pass starts an asynchronous accept and waits at most 1 second. When
-                        // a connection completes the wait, the inner loop exits and the outer loop
-                        // starts the next accept.
-                        result = httpListener.BeginGetContext(new AsyncCallback(ContextReady), httpListener);
                         result.AsyncWaitHandle.WaitOne(1 * 1000, true); //每次WaitOne 1秒
                         if (result.IsCompleted)
                             break; //当从 Web 客户端接收到连接时退出循环
