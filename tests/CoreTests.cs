@@ -100,10 +100,12 @@ namespace Alritec.Printer.Tests
             string encrypted = client.DownloadString(url + "?param=abc");
             // A request that fails inside still gets its (empty) answer rather than a hung connection.
             string failed = client.UploadString(url, "<REQUEST_COMMON_DYCOMCS><FPDYMW>" + Stubs.DeviceServer.Fpdymw("not an invoice") + "</FPDYMW></REQUEST_COMMON_DYCOMCS>");
+            string other = client.UploadString(url, "PUT", "");
 
             Assert.Equal(new[] { "00000002:0000" }, Env.Codes(answer));
             Assert.Equal(new ComPrinter().HzxxbEncrypt("abc"), encrypted);
             Assert.Equal("", failed);
+            Assert.Equal("", other);
         }
     }
 }

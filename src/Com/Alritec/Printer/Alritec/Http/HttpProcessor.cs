@@ -51,16 +51,19 @@ namespace Com.Alritec.Printer.Alritec.Http
 
             try
             {
-                // Only GET and POST reach a handler. Other methods get no handler call and no
-                // explicit status.
+                // Only GET and POST reach a handler. Other methods get no handler call; their
+                // response is ended by writeFailure.
                 if (context.Request.HttpMethod == "GET")
                 {
                     handleGetRequest();
                 }
-
-                if (context.Request.HttpMethod == "POST")
+                else if (context.Request.HttpMethod == "POST")
                 {
                     handlePostRequest();
+                }
+                else
+                {
+                    writeFailure();
                 }
             }
             catch (Exception ex) {
