@@ -75,6 +75,8 @@ namespace Alritec.Printer.Tests
                 File.WriteAllText(config, shipped);
                 new ComPrinter().Initialize();
                 Env.Printed(() => Env.Process(range));
+                // A code that is no element name can't go into the XML log, which keeps what it holds.
+                Env.Process(range.Replace("011001900111", "0110 01900111"));
             }
             finally
             {

@@ -262,9 +262,11 @@ namespace Alritec.Printer.Alritec.Util
             }
             catch
             {
-                // Any failure, including an unreadable existing file or an invalid key, deletes
-                // the file, and all values stored in it are lost.
-                File.Delete(path);
+                // Only a file that this call created or already emptied is deleted; an existing
+                // file that fails to load, or a key that is not a valid element name, leaves it as
+                // it was.
+                if (fileReader1 != null)
+                    File.Delete(path);
             }
             finally
             {
