@@ -36,6 +36,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key != null)
                 {
                     key.SetValue(_Key, _value);
+                    key.Close();
                 }
             }
             else
@@ -45,6 +46,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key4 != null)
                 {
                     key4.SetValue(_Key, _value);
+                    key4.Close();
                 }
             }
         }
@@ -63,6 +65,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key != null)
                 {
                     defaultValue = key.GetValue(Key, "").ToString();
+                    key.Close();
                 }
             }
             else
@@ -72,6 +75,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key4 != null)
                 {
                     defaultValue = key4.GetValue(Key, "").ToString();
+                    key4.Close();
                 }
             }
             return defaultValue;

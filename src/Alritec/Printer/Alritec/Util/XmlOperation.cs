@@ -39,6 +39,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key != null)
                 {
                     key.SetValue(_Key, _value);
+                    key.Close();
                 }
             }
             else
@@ -48,6 +49,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key4 != null)
                 {
                     key4.SetValue(_Key, _value);
+                    key4.Close();
                 }
             }
         }
@@ -63,6 +65,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key != null)
                 {
                     defaultValue = key.GetValue(Key, "").ToString();
+                    key.Close();
                 }
             }
             else
@@ -72,6 +75,7 @@ namespace Alritec.Printer.Alritec.Util
                 if (key4 != null)
                 {
                     defaultValue = key4.GetValue(Key, "").ToString();
+                    key4.Close();
                 }
             }
             return defaultValue;
@@ -83,7 +87,7 @@ namespace Alritec.Printer.Alritec.Util
         /// <param name="xmlString">序列化字符串</param>
         public static T DeXMLSerialize<T>(string xmlString)
         {
-            // Any failure, including malformed XML, is logged with its stack trace only and
+            // Any failure, including malformed XML, is logged with its message and stack trace and
             // returns default(T). Callers cannot tell a failure from a null result.
             try
             {
@@ -101,7 +105,7 @@ namespace Alritec.Printer.Alritec.Util
             }
             catch (Exception ex)
             {
-                log.Error(ex.StackTrace);
+                log.Error(ex.ToString());
                 return default(T);
             }
         }
