@@ -11,11 +11,9 @@ namespace Alritec.Printer.Alritec.Util
     /// </summary>
     public class XmlManagerExtend
     {
-        // Fields
         private static string RootKeyX64;
         private static string RootKeyX32;
 
-        // Methods
         static XmlManagerExtend()
         {
             RootKeyX64 = @"SOFTWARE\Wow6432Node\Alritec";
@@ -41,12 +39,12 @@ namespace Alritec.Printer.Alritec.Util
             }
             else
             {
-                RegistryKey key3 = Registry.CurrentUser;
-                RegistryKey key4 = key3.CreateSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (key4 != null)
+                RegistryKey currentUser = Registry.CurrentUser;
+                RegistryKey key = currentUser.CreateSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (key != null)
                 {
-                    key4.SetValue(_Key, _value);
-                    key4.Close();
+                    key.SetValue(_Key, _value);
+                    key.Close();
                 }
             }
         }
@@ -70,12 +68,12 @@ namespace Alritec.Printer.Alritec.Util
             }
             else
             {
-                RegistryKey key3 = Registry.CurrentUser;
-                RegistryKey key4 = key3.OpenSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (key4 != null)
+                RegistryKey currentUser = Registry.CurrentUser;
+                RegistryKey key = currentUser.OpenSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (key != null)
                 {
-                    defaultValue = key4.GetValue(Key, "").ToString();
-                    key4.Close();
+                    defaultValue = key.GetValue(Key, "").ToString();
+                    key.Close();
                 }
             }
             return defaultValue;
@@ -92,7 +90,6 @@ namespace Alritec.Printer.Alritec.Util
             {
                 // The runtime type is serialized, not T, so derived types keep their own members.
                 // A null obj throws here.
-                Type t = obj.GetType();
                 XmlSerializer serializer = new XmlSerializer(obj.GetType());
                 serializer.Serialize(sw, obj);
                 sw.Close();

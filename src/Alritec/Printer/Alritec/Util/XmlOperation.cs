@@ -14,12 +14,10 @@ namespace Alritec.Printer.Alritec.Util
     /// </summary>
     public class XmlOperation
     {
-        // Fields
         private static ILog log = LogUtil.GetLogger<XmlOperation>();
         private static string RootKeyX64;
         private static string RootKeyX32;
 
-        // Methods
         static XmlOperation()
         {
             RootKeyX64 = @"SOFTWARE\Wow6432Node\Alritec";
@@ -44,12 +42,12 @@ namespace Alritec.Printer.Alritec.Util
             }
             else
             {
-                RegistryKey key3 = Registry.CurrentUser;
-                RegistryKey key4 = key3.CreateSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (key4 != null)
+                RegistryKey currentUser = Registry.CurrentUser;
+                RegistryKey key = currentUser.CreateSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (key != null)
                 {
-                    key4.SetValue(_Key, _value);
-                    key4.Close();
+                    key.SetValue(_Key, _value);
+                    key.Close();
                 }
             }
         }
@@ -70,12 +68,12 @@ namespace Alritec.Printer.Alritec.Util
             }
             else
             {
-                RegistryKey key3 = Registry.CurrentUser;
-                RegistryKey key4 = key3.OpenSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (key4 != null)
+                RegistryKey currentUser = Registry.CurrentUser;
+                RegistryKey key = currentUser.OpenSubKey(RootKeyX32, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (key != null)
                 {
-                    defaultValue = key4.GetValue(Key, "").ToString();
-                    key4.Close();
+                    defaultValue = key.GetValue(Key, "").ToString();
+                    key.Close();
                 }
             }
             return defaultValue;
@@ -118,10 +116,10 @@ namespace Alritec.Printer.Alritec.Util
             string xml = "";
             using (MemoryStream ms = new MemoryStream())
             {
-                XmlSerializer serizlier = new XmlSerializer(typeof(T));
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
                 // XmlSerializer writes UTF-8 to a stream, so the declaration says utf-8, unlike
                 // the StringWriter-based XmlSerialize.
-                serizlier.Serialize(ms, entity);
+                serializer.Serialize(ms, entity);
                 // Rewind before reading; otherwise ReadToEnd starts at the end and returns "".
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
@@ -211,8 +209,8 @@ namespace Alritec.Printer.Alritec.Util
         /// <param name="dataList">字典对象</param>
         public static void SaveToXml(string path, Dictionary<string, string> dataList)
         {
-            FileStream fileReader1 = null;
-            FileStream fileReader2 = null;
+            FileStream fileWriter = null;
+            FileStream fileReader = null;
 
             try
             {
@@ -221,17 +219,17 @@ namespace Alritec.Printer.Alritec.Util
                 {
                     // The file is created empty here and only written after the whole document is
                     // built.
-                    fileReader1 = new FileStream(path, FileMode.OpenOrCreate);
+                    fileWriter = new FileStream(path, FileMode.OpenOrCreate);
                     doc = new XmlDocument();
                     doc.XmlResolver = null;
                     doc.InnerXml = "<Feep></Feep>";
                 }
                 else
                 {
-                    fileReader2 = new FileStream(path, FileMode.Open);
+                    fileReader = new FileStream(path, FileMode.Open);
                     doc = new XmlDocument();
                     doc.XmlResolver = null;
-                    doc.Load(fileReader2);
+                    doc.Load(fileReader);
                 }
 
                 foreach (string key in dataList.Keys)
@@ -257,27 +255,27 @@ namespace Alritec.Printer.Alritec.Util
                 }
                 // Both handles must be closed before FileMode.Create truncates the file. They were
                 // opened sharing read only, so the new stream would otherwise fail to open it.
-                if (fileReader2 != null)
-                    fileReader2.Dispose();
-                if (fileReader1 != null)
-                    fileReader1.Dispose();
-                fileReader1 = new FileStream(path, FileMode.Create);
-                doc.Save(fileReader1);
+                if (fileReader != null)
+                    fileReader.Dispose();
+                if (fileWriter != null)
+                    fileWriter.Dispose();
+                fileWriter = new FileStream(path, FileMode.Create);
+                doc.Save(fileWriter);
             }
             catch
             {
                 // Only a file that this call created or already emptied is deleted; an existing
                 // file that fails to load, or a key that is not a valid element name, leaves it as
                 // it was.
-                if (fileReader1 != null)
+                if (fileWriter != null)
                     File.Delete(path);
             }
             finally
             {
-                if (fileReader1 != null)
-                    fileReader1.Dispose();
-                if (fileReader2 != null)
-                    fileReader2.Dispose();
+                if (fileWriter != null)
+                    fileWriter.Dispose();
+                if (fileReader != null)
+                    fileReader.Dispose();
             }
         }
 
