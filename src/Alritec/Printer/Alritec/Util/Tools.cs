@@ -44,11 +44,11 @@ namespace Alritec.Printer.Alritec.Util
         /// <summary>
         /// 将byte[]转换成字符串
         /// </summary>
-        public static string GetString(byte[] str)
+        public static string GetString(byte[] buf)
         {
             try
             {
-                return MyEncoding.GetString(str);
+                return MyEncoding.GetString(buf);
             }
             catch (Exception exception)
             {
@@ -78,16 +78,16 @@ namespace Alritec.Printer.Alritec.Util
             {
                 // For example, "a=1&b=2" gives {a:"1", b:"2"}. Parts without '=' are skipped, and
                 // "a=1=2" keeps only "1". Values are not URL-decoded.
-                string[] strArray = iValue.Split(new char[] { '&' });
-                if (strArray != null)
+                string[] pairs = iValue.Split(new char[] { '&' });
+                if (pairs != null)
                 {
-                    foreach (string str in strArray)
+                    foreach (string pair in pairs)
                     {
-                        string[] strArray2 = str.Split(new char[] { '=' });
-                        if (strArray2.Length >= 2)
+                        string[] keyValue = pair.Split(new char[] { '=' });
+                        if (keyValue.Length >= 2)
                         {
                             // Add throws ArgumentException on a repeated key such as "a=1&a=2".
-                            dictionary.Add(strArray2[0], strArray2[1] == null ? "" : strArray2[1]);
+                            dictionary.Add(keyValue[0], keyValue[1] == null ? "" : keyValue[1]);
                         }
                     }
                 }
@@ -207,9 +207,9 @@ namespace Alritec.Printer.Alritec.Util
             byte[] buf = GetBytes(Convert.ToString(data));
             foreach (byte item in buf)
             {
-                // Sums the encoded bytes; a zero byte adds 0 either way. For example, "AB" in an
-                // ASCII-compatible encoding gives 65 + 66 = 131.
-                key += ((int)item == 0 ? 0 : (int)item);
+                // Sums the encoded bytes. For example, "AB" in an ASCII-compatible encoding gives
+                // 65 + 66 = 131.
+                key += item;
             }
             return key;
         }
@@ -220,9 +220,7 @@ namespace Alritec.Printer.Alritec.Util
         public static string GetCRC(string data)
         {
             // The result does not depend on data: 0x1234 + 1 = 0x1235, formatted as "1235".
-            int key1 = 0x1234;
-            int key = key1 + 1;
-            return Convert.ToString(key, 16);
+            return Convert.ToString(0x1234 + 1, 16);
         }
 
         /// <summary>
