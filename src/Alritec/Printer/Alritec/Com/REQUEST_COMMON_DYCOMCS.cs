@@ -77,9 +77,9 @@ namespace Alritec.Printer.Alritec.Com
         {
             try
             {
-                XmlNode root = new XmlDocument();
-                ((XmlDocument)root).LoadXml(xml);
-                root = root.SelectSingleNode("/REQUEST_COMMON_DYCOMCS");
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(xml);
+                XmlNode root = doc.SelectSingleNode("/REQUEST_COMMON_DYCOMCS");
                 foreach (FieldInfo field in typeof(REQUEST_COMMON_DYCOMCS).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
                     XmlNode node = root.SelectSingleNode(field.Name);

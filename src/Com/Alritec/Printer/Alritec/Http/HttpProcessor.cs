@@ -84,9 +84,7 @@ namespace Com.Alritec.Printer.Alritec.Http
             {
                 // Reads the request body directly rather than through the inputStream field; both
                 // wrap the same stream.
-                Stream inputStream = context.Request.InputStream;
-                StreamReader sr = new StreamReader(inputStream);
-                this.srv.doPostRequest(this, sr);
+                this.srv.doPostRequest(this, new StreamReader(context.Request.InputStream));
             }
             catch (Exception ex) {
                 writeFailure();

@@ -70,9 +70,7 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
                     return;
                 }
 
-                string xml = parseOutXml(url, response);
-
-                fromXml(xml);
+                fromXml(parseOutXml(url, response));
 
             }
             catch (Exception e)
@@ -89,18 +87,14 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
         /// </summary>
         public override Dictionary<string,Fpxx> parseContent()
         {
-            string nwbw = data.content;
             XmlDocument xmlDoc = new XmlDocument();
-            xmlDoc.LoadXml(nwbw);            
+            xmlDoc.LoadXml(data.content);            
             Dictionary<string, Fpxx> lsFpxx = new Dictionary<string, Fpxx>();
             foreach (XmlNode node in xmlDoc.SelectNodes(@"//REQUEST_COMMON_DYCOMCS"))
             {
                 byte[] FPDYby = Fpxx.OfflineAESDecrypt(Tools.FromBase64String(node.SelectSingleNode("FPDYMW").InnerText));
                 Fpxx fpxx = Fpxx.DeSeriealize_Printer(System.Text.Encoding.UTF8.GetString(FPDYby));
-                string fpdm = fpxx.fpdm;
-                string fphm = fpxx.fphm;
-                string key = fpdm + "_" + fphm;
-                lsFpxx.Add(key, fpxx);
+                lsFpxx.Add(fpxx.fpdm + "_" + fpxx.fphm, fpxx);
             }
             return lsFpxx;
         }
@@ -111,8 +105,8 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
         /// </summary>
         public string print(REQUEST_COMMON_DYCOMCS dycs)
         {
-            int qhInt = Tools.ObjectToInt(dycs.FPQH);
-            int zhInt = Tools.ObjectToInt(dycs.FPZH);
+            int qhInt = dycs.FPQH;
+            int zhInt = dycs.FPZH;
             string errCode = "0000";
             // The loop stops early once ComPrinter.isClosed is set.
             for (int i = qhInt; i <= zhInt && !ComPrinter.isClosed; i = i + dycs.WLZS)
@@ -134,7 +128,7 @@ namespace Com.Alritec.Printer.Alritec.SdkPrinter
 
 
 
-                string fpxxXml = dycs.data.content = dycs.contentToXml(qhStr, zhStr);
+                dycs.data.content = dycs.contentToXml(qhStr, zhStr);
 
                 Stopwatch stopWatch = new Stopwatch();//秒表
                 stopWatch.Start();
